@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Shark : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -47,7 +47,7 @@ public class ClickInput : MonoBehaviour
 			inputPos = new Vector3(Input.GetTouch(0).position.x,Input.GetTouch(0).position.y,0);
 		}
 		
-		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+		Ray ray = Camera.main.ScreenPointToRay(inputPos);
 		RaycastHit[] hits = Physics.RaycastAll(ray);
 		// Only the first hit that is food, a killer whale or an uneaten fish is handled. The break
 		// skips every later hit.

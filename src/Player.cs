@@ -172,13 +172,11 @@ public class Player : MonoBehaviour {
 			StartCamera.transform.LookAt(transform);
 		}
 		if(gameStart){
-			// Both checks can be true in one frame, so EndGame may run twice; the second run sees
-			// gameStart false but still saves and shows again.
+			// Either condition ends the round, once even when both hold in one frame.
 			if(hpPoint<=0){
 				EndGame();
 			}
-			// EndGame clears gameStart, so this fires only once per ending condition.
-			if(CurrentSleepTime>=MaxSleepTime){
+			else if(CurrentSleepTime>=MaxSleepTime){
 				EndGame();
 			}
 		}

@@ -112,9 +112,11 @@ public class PlaySceneTests : GameTest {
 		Send("Head", "OnCollisionEnter", Hit("Bip01 L Hand"));
 		Assert.Equal(80, player.hpPoint);
 		Assert.Equal(3.4f, player.CurrentSleepTime, 4);
-		player.CurrentSleepTime = 1;
-		Send("Head", "OnCollisionEnter", Hit("Bip01 L Hand"));
-		Assert.Equal(0, player.CurrentSleepTime);
+		foreach(string hit in new[] { "Mast", "Bip01 L Hand" }){
+			player.CurrentSleepTime = 1;
+			Send("Head", "OnCollisionEnter", Hit(hit));
+			Assert.Equal(0, player.CurrentSleepTime);
+		}
 
 		Animator animator = player.GetComponent<Animator>();
 		Send("Stickman", "Slapping");
@@ -200,7 +202,8 @@ public class PlaySceneTests : GameTest {
 
 		float hp = player.hpPoint;
 		Tap(500, 100);
-		Tap(500, 100);
+		Input.touches = new[] { new Touch { position = new Vector2(500, 100) } };
+		Tap(0, 0);
 		Assert.Equal(hp - 60, player.hpPoint);
 		Assert.Contains("NGUI Sound plays cry", log.ToString());
 		player.AddHP(-100);

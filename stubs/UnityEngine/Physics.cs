@@ -30,7 +30,6 @@ namespace UnityEngine {
 	public struct RaycastHit {
 		public Transform transform;
 		public Vector3 point;
-		public Collider collider;
 	}
 
 	public static class Physics {
@@ -43,7 +42,7 @@ namespace UnityEngine {
 				from c in g.components.OfType<Collider>()
 				let p = c.transform.position
 				where c.enabled && Mathf.Abs(o.x - p.x) <= c.size.x / 2 && Mathf.Abs(o.y - p.y) <= c.size.y / 2 && p.z + c.size.z / 2 >= o.z
-				let hit = new RaycastHit { transform = c.transform, collider = c, point = new Vector3(o.x, o.y, System.Math.Max(o.z, p.z - c.size.z / 2)) }
+				let hit = new RaycastHit { transform = c.transform, point = new Vector3(o.x, o.y, System.Math.Max(o.z, p.z - c.size.z / 2)) }
 				orderby hit.point.z
 				select hit).ToArray();
 		}

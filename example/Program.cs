@@ -148,9 +148,10 @@ public static class Program {
 				return;
 			case "send":
 				GameObject target = GameObject.Find(words[1]);
-				object value = words.Length > 3 ? Argument(words[2], string.Join(" ", words.Skip(3))) : null;
-				if(target == null || (words.Length > 3 && value == null)){
-					Console.WriteLine("no such object: " + (target == null ? words[1] : string.Join(" ", words.Skip(3))));
+				string arg = string.Join(" ", words.Skip(3));
+				object value = arg.Length > 0 ? Argument(words[2], arg) : null;
+				if(target == null || (arg.Length > 0 && value == null)){
+					Console.WriteLine("no such object: " + (target == null ? words[1] : arg));
 					return;
 				}
 				target.SendMessage(words[2], value);

@@ -200,9 +200,10 @@ public class CastingDataTable
 		return keyValues[v];
 	}
 	
+	// A group with no columns, as for a field that isn't searchable, finds no rows.
 	List<string> getKeysByGroupID(int gid){
 		if (groupKeys.ContainsKey (gid) == false) {
-			return null;
+			return new List<string>();
 		}
 		return groupKeys [gid];
 	}

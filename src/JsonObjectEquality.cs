@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -21,7 +22,7 @@ public class JsonObjectEquality : IEqualityComparer<JSONObject>
         switch (x.type) 
         {
         case JSONObject.Type.NULL:
-            return x.Equals(y);
+            return true;
 
         case JSONObject.Type.BOOL:
             return x.b == y.b;
@@ -35,17 +36,17 @@ public class JsonObjectEquality : IEqualityComparer<JSONObject>
 
         case JSONObject.Type.ARRAY:
             // Element order is ignored. Counts must match, then each element must appear in the
-            // other list.
+            // other list, compared by this same value equality.
             if (x.list.Count != y.list.Count)
                 return false;
             foreach (JSONObject ax in x.list)
             {
-                if(!y.list.Contains(ax))
+                if(!y.list.Contains(ax, this))
                     return false;
             }
             foreach (JSONObject ay in y.list)
             {
-                if (!x.list.Contains(ay))
+                if (!x.list.Contains(ay, this))
                     return false;
             }
             return true;
@@ -82,6 +83,10 @@ public class JsonObjectEquality : IEqualityComparer<JSONObject>
         if (obj == null)
             return 0;
 
-        return obj.ToString().GetHashCode();
+        // Values that Equals counts equal must hash alike. Numbers match within 0.0001 and arrays
+        // and objects in any order, so beside the type only a string's text goes into the hash.
+        if (obj.type == JSONObject.Type.STRING)
+            return obj.str.GetHashCode();
+        return (int)obj.type;
     }
 }

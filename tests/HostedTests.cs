@@ -161,6 +161,8 @@ public class HostedTests : GameTest {
 		Assert.Equal("", Keys(table.findByValue(new JSONObject("{\"A\":5,\"B\":5}"))));
 		Assert.Equal("3", table.findLike(new JSONObject("{\"A\":7,\"C\":\"x\"}")).ToString());
 		Assert.Equal("{}", table.findLike(new JSONObject("{\"A\":99}")).ToString());
+		Assert.Equal("", Keys(table.findByValue(new JSONObject("{\"Key\":1,\"A\":5}"))));
+		Assert.Equal("3", table.findLike(new JSONObject("{\"Key\":1,\"A\":7}")).ToString());
 	}
 
 	[Fact]
@@ -175,12 +177,14 @@ public class HostedTests : GameTest {
 		Assert.False(same("true", "false"));
 		Assert.True(same("null", "null"));
 		Assert.True(same("[1,[2,3]]", "[[2,3],1]"));
+		Assert.True(same("[[2,3]]", "[[3,2]]"));
 		Assert.False(same("[1,2]", "[1,3]"));
 		Assert.False(same("[1]", "[1,1]"));
 		Assert.True(same("{\"a\":1,\"b\":[2,3]}", "{\"b\":[3,2],\"a\":1}"));
 		Assert.False(same("{\"a\":1}", "{\"a\":1,\"b\":2}"));
 		Assert.False(same("{\"a\":1,\"b\":2}", "{\"a\":1}"));
-		Assert.Equal("{\"a\":1}".GetHashCode(), equality.GetHashCode(new JSONObject("{\"a\":1}")));
+		HashSet<JSONObject> set = new HashSet<JSONObject>(equality) { new JSONObject("{\"a\":1.00001,\"b\":[2,3]}") };
+		Assert.Contains(new JSONObject("{\"b\":[3,2],\"a\":1.00008}"), set);
 		Assert.Equal(0, equality.GetHashCode(null));
 	}
 

@@ -27,9 +27,9 @@ public class BreakableItem : MonoBehaviour {
 			if(time>0){
 				time -=Time.deltaTime;
 			}else{
-				// Called every frame once time reaches zero, until the pool manager disables or
-				// removes the object.
+				// Called once when time reaches zero; the reset lets a reused item break again.
 				ObjPoolManager.mSingleInstance.RemoveObject(gameObject);
+				time = -1;
 			}
 		}
 	}

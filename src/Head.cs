@@ -26,7 +26,9 @@ public class Head : MonoBehaviour {
 			Player.instance.CurrentSleepTime -= Player.instance.MaxSleepTime*Player.instance.slappingResult;
 			Player.instance.CurrentSleepTime = Mathf.Clamp(Player.instance.CurrentSleepTime, 0, Player.instance.MaxSleepTime);
 		}
-		// Plays for any colliding object, not only the two named ones; it needs an AudioSource.
-		collision.gameObject.audio.Play();
+		// Plays for any colliding object that has an AudioSource, not only the two named ones.
+		if(collision.gameObject.audio != null){
+			collision.gameObject.audio.Play();
+		}
 	}
 }

@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable {
 		Engine.Reset();
 		Application.dataPath = Application.persistentDataPath = folder;
 		Console.SetOut(log);
+		Console.SetError(log);
 	}
 
 	public void Dispose(){
@@ -117,6 +118,8 @@ public class PlaySceneTests : GameTest {
 			Send("Head", "OnCollisionEnter", Hit(hit));
 			Assert.Equal(0, player.CurrentSleepTime);
 		}
+		Send("Head", "OnCollisionEnter", new Collision(new GameObject("Floor").AddComponent<Collider>()));
+		Assert.DoesNotContain("Exception", log.ToString());
 
 		Animator animator = player.GetComponent<Animator>();
 		Send("Stickman", "Slapping");

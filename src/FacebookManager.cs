@@ -113,6 +113,7 @@ public class FacebookManager: MonoBehaviour
 			tex.ReadPixels (new Rect (0, 0, width, height), 0, 0);
 			tex.Apply ();
 			byte[] screenshot = tex.EncodeToPNG();
+			Object.Destroy(tex);
 	
 			var wwwForm = new WWWForm();
 			

@@ -52,8 +52,8 @@ public class GPGSManager : MonoBehaviour
 		try{
 			Int64 score64 = Convert.ToInt64(score);
 			GPGSUnityPlugin.SubmitScore(leaderboardid,score64);
-		}catch{
-			Debug.Log("Score must be an integer");
+		}catch(Exception e){
+			Debug.Log("Score not submitted: " + e.Message);
 		}
 	}
 

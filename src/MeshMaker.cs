@@ -14,7 +14,7 @@ public class MeshMaker : MonoBehaviour {
 	void OnEnable() {
 		MeshFilter filter = gameObject.GetComponent<MeshFilter>();
 		mesh = filter.mesh;
-        mesh = new Mesh();
+        mesh.Clear();
 		Vector3[] vertices = new Vector3[length * 2];
 		Vector2[] uv = new Vector2[length * 2];
 		Color[] colors = new Color[length * 2];

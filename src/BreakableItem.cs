@@ -27,7 +27,7 @@ public class BreakableItem : MonoBehaviour {
 			if(time>0){
 				time -=Time.deltaTime;
 			}else{
-				// Called once when time reaches zero; the reset lets a reused item break again.
+				// Removes the item once; time goes back to -1 so a reused item is not removed again at once.
 				ObjPoolManager.mSingleInstance.RemoveObject(gameObject);
 				time = -1;
 			}

@@ -7,7 +7,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 11 to 21, each in a small scene of its own.
+/// The save file, the scene bootstrap, equipment, data tables and helpers, each in a small scene
+/// of its own.
 /// </summary>
 public class HostedTests : GameTest {
 

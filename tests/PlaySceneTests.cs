@@ -31,7 +31,7 @@ public abstract class GameTest : IDisposable {
 }
 
 /// <summary>
-/// Jobs 1 to 10, on the scene that the example builds, driven as the example drives it.
+/// The round itself, on the scene that the example builds, driven as the example drives it.
 /// </summary>
 public class PlaySceneTests : GameTest {
 	Player player;

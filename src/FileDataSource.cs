@@ -49,14 +49,14 @@ class FileDataSource : DataSource
 				{
 					// Swaps the high and low nibble of each byte, so 0x4A becomes 0xA4. The swap
 					// undoes itself, which is why saveData applies the same step.
-					byte currB  = (byte)r.ReadByte();
-					byte rightShit = currB;
-					rightShit <<=4;
+					byte currB  = r.ReadByte();
+					byte shiftedLeft = currB;
+					shiftedLeft <<=4;
 					
-					byte leftShift = currB;
-					leftShift >>= 4;
+					byte shiftedRight = currB;
+					shiftedRight >>= 4;
 					
-					byteList.Add((byte)(rightShit | leftShift));
+					byteList.Add((byte)(shiftedLeft | shiftedRight));
 				}
 			}catch(EndOfStreamException){
 				// The end of the file is reached through EndOfStreamException. The swapped bytes
@@ -119,12 +119,12 @@ class FileDataSource : DataSource
 		string base64this = Convert.ToBase64String (data);
 		byte[] bytedata = System.Text.ASCIIEncoding.ASCII.GetBytes (base64this);
 		for (int i = 0; i < bytedata.Length; i++) {
-			byte rightShit = bytedata[i];
-			rightShit <<=4;
+			byte shiftedLeft = bytedata[i];
+			shiftedLeft <<=4;
 			
-			byte leftShift = bytedata[i];
-			leftShift >>= 4;
-			bytedata[i] = (byte)(rightShit | leftShift);
+			byte shiftedRight = bytedata[i];
+			shiftedRight >>= 4;
+			bytedata[i] = (byte)(shiftedLeft | shiftedRight);
 		}		
 		FileStream fs=File.Create(@path);
 		fs.Write(bytedata,0,bytedata.Length);

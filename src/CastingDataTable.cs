@@ -135,7 +135,7 @@ public class CastingDataTable
 			foreach(var d in ds){
 				if(set.ContainsKey(d)){
 					// Counts how many queried fields produced this key.
-					set[d] = ++set[d];
+					set[d]++;
 				}else{
 					set.Add (d,1);
 				}

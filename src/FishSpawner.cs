@@ -42,7 +42,7 @@ public class FishSpawner : MonoBehaviour {
 
             //init fish
             goFish.layer = 14;
-            Fish fish = goFish.AddComponent<Fish>();
+            goFish.AddComponent<Fish>();
             
             currentTime = 0.0f;
             currentIntervalTime = Random.Range(0, currentIntervalTime);

@@ -26,7 +26,7 @@ public class GameSceneManager : MonoBehaviour {
 		instance = this;
 		// Must run before Update calls StartGame, which reads through this data source.
 		fds.init();
-		ObjPoolManager objPoolManger = new ObjPoolManager();
+		new ObjPoolManager();
 	}
 	
 	void Update () {
@@ -70,8 +70,7 @@ public class GameSceneManager : MonoBehaviour {
 	}
 	
 	public JSONObject getData(string dataKey){
-		JSONObject data = fds.getJsonData(dataKey);
-		return data;
+		return fds.getJsonData(dataKey);
 	}
 	
 	
@@ -84,8 +83,7 @@ public class GameSceneManager : MonoBehaviour {
 			fds.saveData("Coins", new JSONObject(1500));
 			return 1500;
 		}
-		int n = (int)jso.n;
-		return n;
+		return (int)jso.n;
 	}
 	
 	/// <summary>
@@ -108,8 +106,7 @@ public class GameSceneManager : MonoBehaviour {
 			fds.saveData("Stars", new JSONObject(0));
 			return 0;
 		}
-		int n = (int)jso.n;
-		return n;
+		return (int)jso.n;
 	}
 	
 	/// <summary>

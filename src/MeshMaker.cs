@@ -22,7 +22,6 @@ public class MeshMaker : MonoBehaviour {
 		int[] triangles = new int[(length-1) * 2 * 3];
 
 		//写顶点
-		int center = length /2;
 		float halfFov = fov/2;
 		// The step divides by length-1, so length must be at least 2. With fov 60 and length 100
 		// each step is about 0.61 degrees.
@@ -31,7 +30,6 @@ public class MeshMaker : MonoBehaviour {
 		// 120 to 60 degrees.
 		float startDegree = 90+halfFov;
 		for (int i=0; i< length; i++) {
-			int offsetToCenter = i - center;
 			float currentDegree = startDegree - i * deltaDegree;
 			// Even indices hold the bottom edge at -h and odd ones the top at +h, so the strip is
 			// 2h tall.

@@ -66,7 +66,7 @@ public class Player : MonoBehaviour {
 		// Head and the UI bars read this singleton; it is null until Start runs.
 		instance = this;
 		ai = gameObject.GetComponentInChildren<RAIN.Core.AIRig>();
-		ObjPoolManager objPoolManger = new ObjPoolManager();
+		new ObjPoolManager();
 		
 		fds.init();
 		
@@ -87,8 +87,7 @@ public class Player : MonoBehaviour {
 		if(j==null){
 			return 0;
 		}
-		float f = (float)j.n;
-		return f;
+		return (float)j.n;
 	}
 	
 	public void AddHP(int v){

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Clicks the input.
+/// Handles a tap or click: feeds food that is in range and fish, and hurts on the killer whale.
 /// </summary>
 public class ClickInput : MonoBehaviour
 {
